@@ -10,14 +10,22 @@ namespace EvteTo.Agent.Tests
       [Fact]
       public void WritesReadsAndDeletesAKey()
       {
-         try {
-            Assert.True(RegistryUtil.WriteRegistryValue(Key, "Name", "value"));
+         using (var registry = new TestRegistry()) {
+            registry.Write(Key, "Name", "value");
             Assert.Equal("value", RegistryUtil.ReadRegistryValue(Key, "Name"));
             Assert.True(RegistryUtil.DeleteRegistryKey(Key));
             Assert.False(RegistryUtil.RegistryKeyExists(Key));
             Assert.Null(RegistryUtil.ReadRegistryValue(Key, "Name"));
-         } finally {
-            RegistryUtil.DeleteRegistryKey(@"SOFTWARE\EvteTo.Agent.Tests");
+         }
+      }
+
+      [Fact]
+      public void DeleteRegistryValueRemovesAnExistingValue()
+      {
+         using (var registry = new TestRegistry()) {
+            registry.Write(Key, "Name", "value");
+            Assert.True(RegistryUtil.DeleteRegistryValue(Key, "Name"));
+            Assert.Null(RegistryUtil.ReadRegistryValue(Key, "Name"));
          }
       }
    }

@@ -162,7 +162,7 @@ namespace EvteTo.Agent.Utilities
       /// </summary>
       private static bool DeleteRegistryValue(RegistryHive hive, RegistryView view, string key, string name)
       {
-         var registryKey = GetRegistryKey(hive, view, key);
+         var registryKey = GetRegistryKey(hive, view, key, WRITE_ACCESS);
          if (registryKey == null) {
             return true;
          }

@@ -474,9 +474,9 @@ namespace EvteTo.Agent.Utilities
 
                     foreach (string subKey in subKeys)
                     {
-                        // Builds a full path from the opened key's Name, so IsRegistryKeyPresent
-                        // receives a path that includes the hive.
-                        string regKeyPath = regKeyServices.Name + "\\" + subKey;
+                        // Builds the subkey's path under HKLM, without the hive, as
+                        // IsRegistryKeyPresent expects.
+                        string regKeyPath = REGKEY_WINDOWS_UPDATE_SERVICES_PENDING + "\\" + subKey;
                         result |= RegistryUtil.IsRegistryKeyPresent(regKeyPath);
                     }
                 }

@@ -42,5 +42,10 @@ namespace EvteTo.Agent.Views
          // Minimizing does not raise Closed, so the install keeps running.
          this.WindowState = WindowState.Minimized;
       }
+
+      private void CloseButton_Click(object sender, RoutedEventArgs e)
+      {
+         this.Close();
+      }
    }
 }

@@ -274,7 +274,7 @@ namespace EvteTo.Models
             // instead.
             if (!Bootstrapper.Engine.StringVariables.Contains("ProgramFiles6432Folder"))
             {
-                return Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"\Program Files\Renvivan\Horizon Agents";
+                return Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"Program Files\Renvivan\Horizon Agents";
             }
 
             // Burn folder variables end in a backslash, so no separator is added. For example,
@@ -289,7 +289,7 @@ namespace EvteTo.Models
         {
             if (!Bootstrapper.Engine.StringVariables.Contains("ProgramFiles6432Folder"))
             {
-                return Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"\Program Files\EvteTo\Horizon Agents";
+                return Path.GetPathRoot(Environment.GetFolderPath(Environment.SpecialFolder.System)) + @"Program Files\EvteTo\Horizon Agents";
             }
 
             return Bootstrapper.Engine.StringVariables["ProgramFiles6432Folder"] + @"EvteTo\Horizon Agents";
