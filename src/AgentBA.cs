@@ -26,7 +26,6 @@ namespace EvteTo.Agent
          engine = Engine;
          LogUtil.SetEngine(Engine);
          Model = new Model(this);
-         InstallViewModel = new InstallViewModel(Model);
          Dispatcher = Dispatcher.CurrentDispatcher;
 
          // The engine hands NAME=value arguments to the BA; only the listed properties become
@@ -39,6 +38,8 @@ namespace EvteTo.Agent
                Model.SetBurnVariable(arg.Substring(0, eq), arg.Substring(eq + 1));
             }
          }
+         // Built after the command line, as its choices start from those variables.
+         InstallViewModel = new InstallViewModel(Model);
 
          if (Command.Action == LaunchAction.Help)
          {
