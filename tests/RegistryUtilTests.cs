@@ -1,4 +1,5 @@
 using EvteTo.Agent.Utilities;
+using Microsoft.Win32;
 using Xunit;
 
 namespace EvteTo.Agent.Tests
@@ -10,12 +11,14 @@ namespace EvteTo.Agent.Tests
       [Fact]
       public void WritesReadsAndDeletesAKey()
       {
-         using (var registry = new TestRegistry()) {
-            registry.Write(Key, "Name", "value");
+         try {
+            Assert.True(RegistryUtil.WriteRegistryValue(Key, "Name", "value"));
             Assert.Equal("value", RegistryUtil.ReadRegistryValue(Key, "Name"));
             Assert.True(RegistryUtil.DeleteRegistryKey(Key));
             Assert.False(RegistryUtil.RegistryKeyExists(Key));
             Assert.Null(RegistryUtil.ReadRegistryValue(Key, "Name"));
+         } finally {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\EvteTo.Agent.Tests", false);
          }
       }
 

@@ -5,24 +5,51 @@ namespace EvteTo.Agent.Tests
 {
    public class SystemUtilTests : BundleTest
    {
-      private readonly TestRegistry registry = new TestRegistry();
-
       public SystemUtilTests()
       {
          Start("/quiet");
       }
 
-      public override void Dispose()
+      [Fact]
+      public void UpdateExeVolatileRequiresARebootUnlessZero()
       {
-         registry.Dispose();
-         base.Dispose();
+         Assert.False(SystemUtil.IsSystemRebootRequired());
+         using (var registry = new TestRegistry()) {
+            registry.Write(@"SOFTWARE\Microsoft\Updates", "UpdateExeVolatile", "0");
+            Assert.False(SystemUtil.IsSystemRebootRequired());
+            registry.Write(@"SOFTWARE\Microsoft\Updates", "UpdateExeVolatile", "1");
+            Assert.True(SystemUtil.IsSystemRebootRequired());
+         }
+      }
+
+      [Fact]
+      public void ARunOnceValueRequiresARebootUnlessTheCheckIsSuppressed()
+      {
+         using (var registry = new TestRegistry()) {
+            registry.Write(@"SOFTWARE\Microsoft\Windows\CurrentVersion\RunOnce", "Setup", "setup.exe");
+            Assert.True(SystemUtil.IsSystemRebootRequired());
+            AgentBA.Model.MsiVariable_SuppressRunonceCheck = "1";
+            Assert.False(SystemUtil.IsSystemRebootRequired());
+         }
+      }
+
+      [Fact]
+      public void APendingComputerNameChangeRequiresAReboot()
+      {
+         using (var registry = new TestRegistry()) {
+            registry.Write(@"SYSTEM\CurrentControlSet\Control\ComputerName\ActiveComputerName", "ComputerName", "OLD");
+            registry.Write(@"SYSTEM\CurrentControlSet\Control\ComputerName\ComputerName", "ComputerName", "NEW");
+            Assert.True(SystemUtil.IsSystemRebootRequired());
+         }
       }
 
       [Fact]
       public void APendingWindowsUpdateServiceRequiresAReboot()
       {
-         registry.Write(@"SOFTWARE\Microsoft\Windows\CurrentVersion\WindowsUpdate\Services\Pending\{0A1B2C3D}", "Name", "1");
-         Assert.True(SystemUtil.IsSystemRebootRequired());
+         using (var registry = new TestRegistry()) {
+            registry.Write(@"SOFTWARE\Microsoft\Windows\CurrentVersion\WindowsUpdate\Services\Pending\{0A1B2C3D}", "Name", "1");
+            Assert.True(SystemUtil.IsSystemRebootRequired());
+         }
       }
    }
 }

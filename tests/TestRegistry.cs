@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
-using EvteTo.Agent.Utilities;
 using Microsoft.Win32;
 
 namespace EvteTo.Agent.Tests
 {
    /// <summary>
-   /// Writes HKLM values through RegistryUtil and, on Dispose, removes the highest key each write
-   /// created.
+   /// Writes HKLM values and, on Dispose, removes the highest key each write created. Each write is
+   /// closed, so Mono's registry saves it at once, as Windows does.
    /// </summary>
    public sealed class TestRegistry : IDisposable
    {
@@ -23,7 +22,9 @@ namespace EvteTo.Agent.Tests
                break;
             }
          }
-         RegistryUtil.WriteRegistryValue(key, name, value);
+         using (RegistryKey written = Registry.LocalMachine.CreateSubKey(key)) {
+            written.SetValue(name, value);
+         }
       }
 
       public void Dispose()
