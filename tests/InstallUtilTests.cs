@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using EvteTo.Agent.Utilities;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
 
 namespace EvteTo.Agent.Tests
@@ -23,6 +24,13 @@ namespace EvteTo.Agent.Tests
             Assert.True(InstallUtil.IsDotnetFrameworkVersionInstalled(461808));
             Assert.False(InstallUtil.IsDotnetFrameworkVersionInstalled(533320));
          }
+      }
+
+      [Fact]
+      public void AFeatureOfAProductNotInstalledIsUnknown()
+      {
+         Start("/quiet");
+         Assert.Equal(FeatureState.Unknown, InstallUtil.GetInstalledFeatureState("VDM", "Core"));
       }
 
       [Fact]

@@ -204,8 +204,8 @@ namespace EvteTo.Agent.Utilities
       }
 
       /// <summary>
-      /// The feature name must match exactly. If the product has no such feature, Unknown is
-      /// returned.
+      /// The feature name must match exactly. If the product is not installed or has no such
+      /// feature, Unknown is returned.
       /// </summary>
       public static FeatureState GetInstalledFeatureState(string packageId, string featureId)
       {
@@ -213,6 +213,9 @@ namespace EvteTo.Agent.Utilities
          var package = model.GetPackage(packageId);
          var upgradeCode = package.UpgradeCode;
          var product = InstallUtil.GetInstalledProduct(upgradeCode);
+         if (product == null) {
+            return FeatureState.Unknown;
+         }
          foreach (FeatureInstallation feature in product.Features) {
             if (feature.FeatureName == featureId) {
                return ConvertInstallStateToFeatureState(feature.State);
