@@ -20,18 +20,19 @@ namespace EvteTo.Agent.Utilities
             string myProcessName = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName);
             foreach (string key in SystemUtil.RunOnceKeys) {
                if (RegistryUtil.RegistryKeyExists32(key, RegistryHive.LocalMachine)) {
-                  RegistryKey regKey = RegistryUtil.GetRegistryKey32(key, RegistryUtil.WRITE_ACCESS, RegistryHive.LocalMachine);
-                  if (regKey != null) {
-                     // GetValueNames returns an array, so deleting values while looping over it is
-                     // allowed.
-                     foreach (string valueName in regKey.GetValueNames()) {
-                        // Any exception, including a value that is not a string, goes to the outer
-                        // catch. The remaining values and keys are then skipped and only a warning
-                        // is logged.
-                        string value = (string)regKey.GetValue(valueName);
-                        if (value.Contains(myProcessName)) {
-                           LogUtil.Log("Clearing HAI RunOnce key: [" + key + "] \"" + value + "\"");
-                           regKey.DeleteValue(valueName);
+                  using (RegistryKey regKey = RegistryUtil.GetRegistryKey32(key, RegistryUtil.WRITE_ACCESS, RegistryHive.LocalMachine)) {
+                     if (regKey != null) {
+                        // GetValueNames returns an array, so deleting values while looping over it is
+                        // allowed.
+                        foreach (string valueName in regKey.GetValueNames()) {
+                           // Any exception, including a value that is not a string, goes to the outer
+                           // catch. The remaining values and keys are then skipped and only a warning
+                           // is logged.
+                           string value = (string)regKey.GetValue(valueName);
+                           if (value.Contains(myProcessName)) {
+                              LogUtil.Log("Clearing HAI RunOnce key: [" + key + "] \"" + value + "\"");
+                              regKey.DeleteValue(valueName);
+                           }
                         }
                      }
                   }

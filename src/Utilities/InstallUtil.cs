@@ -160,6 +160,7 @@ namespace EvteTo.Agent.Utilities
             LogUtil.Log("Launching: " + install.StartInfo.FileName + " " + install.StartInfo.Arguments);
             install.Start();
             install.WaitForExit();
+            install.Close();
             
             if (Environment.Is64BitOperatingSystem)
             {
@@ -170,6 +171,7 @@ namespace EvteTo.Agent.Utilities
               LogUtil.Log("Launching: " + install64.StartInfo.FileName + " " + install64.StartInfo.Arguments);
               install64.Start();
               install64.WaitForExit();
+              install64.Close();
             }
          } catch (Exception e) {
             LogUtil.Log($"WARNING: failed to install vc runtimes: {e}");
@@ -292,12 +294,13 @@ namespace EvteTo.Agent.Utilities
             }
 
             // Slot 0 holds the log path. Slot 1 stays null, so it is written as an empty line.
-            // Slots 2 to 16 take the 15 lines just before the matched line.
+            // Slots 2 to 16 take up to 15 lines just before the matched line; with no match, none.
             string[] outputBuffer = new string[17];
 
             outputBuffer[0] = "Log for reference - " + myFilename;
 
-            Array.Copy(lines, (failureIndex - 15), outputBuffer, 2, 15);
+            int firstIndex = Math.Max(failureIndex - 15, 0);
+            Array.Copy(lines, firstIndex, outputBuffer, 2, failureIndex - firstIndex);
 
             System.IO.File.WriteAllLines(myOutputFile, outputBuffer);
 

@@ -40,8 +40,9 @@ namespace EvteTo.Agent.Utilities
       /// <returns>An instance of the Process class.</returns>
       public static Process GetParentProcess(int id)
       {
-         Process process = Process.GetProcessById(id);
-         return GetParentProcess(process.Handle);
+         using (Process process = Process.GetProcessById(id)) {
+            return GetParentProcess(process.Handle);
+         }
       }
 
       /// <summary>

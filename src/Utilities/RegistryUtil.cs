@@ -26,17 +26,23 @@ namespace EvteTo.Agent.Utilities
 
       public static bool RegistryKeyExists(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         return GetRegistryKey(hive, GetNativeRegistryView(), key) != null;
+         using (var registryKey = GetRegistryKey(hive, GetNativeRegistryView(), key)) {
+            return registryKey != null;
+         }
       }
 
       public static bool RegistryKeyExists64(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         return GetRegistryKey(hive, RegistryView.Registry64, key) != null;
+         using (var registryKey = GetRegistryKey(hive, RegistryView.Registry64, key)) {
+            return registryKey != null;
+         }
       }
 
       public static bool RegistryKeyExists32(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         return GetRegistryKey(hive, RegistryView.Registry32, key) != null;
+         using (var registryKey = GetRegistryKey(hive, RegistryView.Registry32, key)) {
+            return registryKey != null;
+         }
       }
 
       public static RegistryKey GetRegistryKey(string key, bool writable = false, RegistryHive hive = RegistryHive.LocalMachine)
@@ -105,6 +111,9 @@ namespace EvteTo.Agent.Utilities
          catch (Exception e) {
             LogUtil.Log($"WARNING: failed to read registry value [{hive}\\{key}] \"{name}\": {e}");
          }
+         finally {
+            registryKey.Close();
+         }
          return null;
       }
 
@@ -132,6 +141,7 @@ namespace EvteTo.Agent.Utilities
                // The stored registry kind follows the runtime type of value, for example int or
                // string.
                newkey.SetValue(name, value);
+               newkey.Close();
                return true;
             }
          } catch (Exception e) {
@@ -172,6 +182,8 @@ namespace EvteTo.Agent.Utilities
          } catch (Exception e) {
             LogUtil.Log($"WARNING: failed to delete registry value [{hive}\\{key}] \"{name}\": {e} ");
             return false;
+         } finally {
+            registryKey.Close();
          }
          return true;
       }
@@ -194,19 +206,22 @@ namespace EvteTo.Agent.Utilities
       private static bool DeleteRegistryKey(RegistryHive hive, RegistryView view, string key)
       {
          // A key that does not exist counts as success.
-         if (GetRegistryKey(hive, view, key) == null) {
+         var registryKey = GetRegistryKey(hive, view, key);
+         if (registryKey == null) {
             return true;
          }
+         registryKey.Close();
 
          try {
             // The path is split at the last backslash, e.g. "Software\\A\\B" gives parent
-            // "Software\\A" and child "B". The child and all its subkeys are then deleted through
-            // the parent.
+            // "Software\\A" and child "B"; a key with no backslash has the hive as its parent. The
+            // child and all its subkeys are then deleted through the parent.
             var last = key.LastIndexOf("\\");
-            var parentkeystring = key.Substring(0, last);
+            var parentkeystring = key.Substring(0, Math.Max(last, 0));
             var finalkeystring = key.Substring(last + 1, key.Length - (last + 1));
-            var parentkey = RegistryKey.OpenBaseKey(hive, view).OpenSubKey(parentkeystring, WRITE_ACCESS);
-            parentkey.DeleteSubKeyTree(finalkeystring);
+            using (var parentkey = RegistryKey.OpenBaseKey(hive, view).OpenSubKey(parentkeystring, WRITE_ACCESS)) {
+               parentkey.DeleteSubKeyTree(finalkeystring);
+            }
          } catch (Exception e) {
             LogUtil.Log($"WARNING: failed to delete registry key [{hive}\\{key}]: {e}");
             return false;

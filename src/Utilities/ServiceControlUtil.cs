@@ -175,17 +175,18 @@ namespace EvteTo.Agent.Utilities
         /// <returns>ServiceControllerStatus of a service</returns>
         public static ServiceControllerStatus GetStatus(String serviceName)
         {
-            ServiceController service = new ServiceController(serviceName);
-            // Reading ServiceHandle opens the service; for a service that does not exist it throws
-            // before the IsInvalid check.
-            if (service.ServiceHandle.IsInvalid)
+            using (ServiceController service = new ServiceController(serviceName))
             {
-                throw new System.Exception("Failed to get valid service controller.");
-            }
+                // Reading ServiceHandle opens the service; for a service that does not exist it throws
+                // before the IsInvalid check.
+                if (service.ServiceHandle.IsInvalid)
+                {
+                    throw new System.Exception("Failed to get valid service controller.");
+                }
 
-            ServiceControllerStatus status = service.Status;
-            service.Close();
-            return status;
+                ServiceControllerStatus status = service.Status;
+                return status;
+            }
         }
 
         /// <summary>
@@ -259,6 +260,7 @@ namespace EvteTo.Agent.Utilities
                     LogUtil.Log(string.Format("WARNING: Invalid Service status - {0}.", serviceRunningStatus));
                     break;
             }
+            service.Close();
         }
 
         private static string GetLastError()

@@ -348,6 +348,8 @@ namespace EvteTo.Agent.Utilities
                     // filters out.
                     string userName = Marshal.PtrToStringUni(userPointer);
                     string domainName = Marshal.PtrToStringUni(domainPointer);
+                    WTSUtil.WTSFreeMemory(userPointer);
+                    WTSUtil.WTSFreeMemory(domainPointer);
 
                     // if the session has user and domain information
                     if(!String.IsNullOrEmpty(domainName) && !String.IsNullOrEmpty(userName))
@@ -376,6 +378,10 @@ namespace EvteTo.Agent.Utilities
             {
                 LogUtil.Log(string.Format("WARNING: failed to query for active client session: {0}", e));
             }
+            finally
+            {
+                WTSUtil.WTSFreeMemory(sessionInfoPtr);
+            }
 
             return false;
         }
@@ -392,6 +398,7 @@ namespace EvteTo.Agent.Utilities
                     return false;
 
                 string[] valueNames = volatileEnvKey.GetValueNames();
+                volatileEnvKey.Close();
                 foreach (string valueName in valueNames)
                 {
                     // Case-sensitive ordinal prefix match on "ViewClient_".
@@ -434,6 +441,7 @@ namespace EvteTo.Agent.Utilities
                         // Scan all values defined inside 'RunOnce' key.  If any value is non-null, it means a reboot is required
                         RegistryKey runOnceRegistryKey = RegistryUtil.GetRegistryKey(runOnceKey, false, Microsoft.Win32.RegistryHive.LocalMachine);
                         string[] runOnceKeyNames = runOnceRegistryKey.GetValueNames();
+                        runOnceRegistryKey.Close();
                         foreach (string valueName in runOnceKeyNames)
                         {
                             // Every value is checked even after a match, and the results are OR-ed
@@ -484,6 +492,7 @@ namespace EvteTo.Agent.Utilities
                 {
                     LogUtil.Log(string.Format("Exception attempting to read subKeys for {0}: {1}", regKeyServices.Name, ex));
                 }
+                regKeyServices.Close();
             }
             
             return result;
