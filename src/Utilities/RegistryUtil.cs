@@ -26,21 +26,22 @@ namespace EvteTo.Agent.Utilities
 
       public static bool RegistryKeyExists(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         using (var registryKey = GetRegistryKey(hive, GetNativeRegistryView(), key)) {
-            return registryKey != null;
-         }
+         return RegistryKeyExists(hive, GetNativeRegistryView(), key);
       }
 
       public static bool RegistryKeyExists64(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         using (var registryKey = GetRegistryKey(hive, RegistryView.Registry64, key)) {
-            return registryKey != null;
-         }
+         return RegistryKeyExists(hive, RegistryView.Registry64, key);
       }
 
       public static bool RegistryKeyExists32(string key, RegistryHive hive = RegistryHive.LocalMachine)
       {
-         using (var registryKey = GetRegistryKey(hive, RegistryView.Registry32, key)) {
+         return RegistryKeyExists(hive, RegistryView.Registry32, key);
+      }
+
+      private static bool RegistryKeyExists(RegistryHive hive, RegistryView view, string key)
+      {
+         using (var registryKey = GetRegistryKey(hive, view, key)) {
             return registryKey != null;
          }
       }
@@ -206,11 +207,9 @@ namespace EvteTo.Agent.Utilities
       private static bool DeleteRegistryKey(RegistryHive hive, RegistryView view, string key)
       {
          // A key that does not exist counts as success.
-         var registryKey = GetRegistryKey(hive, view, key);
-         if (registryKey == null) {
+         if (!RegistryKeyExists(hive, view, key)) {
             return true;
          }
-         registryKey.Close();
 
          try {
             // The path is split at the last backslash, e.g. "Software\\A\\B" gives parent
