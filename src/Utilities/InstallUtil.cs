@@ -108,7 +108,7 @@ namespace EvteTo.Agent.Utilities
       public static ProductInstallation GetInstalledProduct(string upgradeCode)
       {
          try {
-            var products = GetRelatedProducts(upgradeCode).ToList();
+            var products = GetRelatedProducts(upgradeCode);
             return products.Any() ? products.First() : null;
          } catch (Exception e) {
             LogUtil.Log($"WARNING: failed to find installed product with UpgradeCode {upgradeCode}: {e}");

@@ -68,8 +68,7 @@ namespace EvteTo.Agent.Utilities
       private static RegistryKey GetRegistryKey(RegistryHive hive, RegistryView view, string key, bool writable = false)
       {
          try {
-            RegistryKey retval = RegistryKey.OpenBaseKey(hive, view).OpenSubKey(key, writable);
-            return retval;
+            return RegistryKey.OpenBaseKey(hive, view).OpenSubKey(key, writable);
          } catch(Exception e) {
             LogUtil.Log($"WARNING: failed to read registry key {key}: {e}");
          }

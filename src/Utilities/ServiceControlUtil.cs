@@ -59,7 +59,7 @@ namespace EvteTo.Agent.Utilities
                 }
 
                 // Allocating memory of the size of the structure we need to get back. We'll free this memory space after reading the structure
-                IntPtr allocatedMemorySpace = Marshal.AllocHGlobal((int)bytesNeeded);
+                IntPtr allocatedMemorySpace = Marshal.AllocHGlobal(bytesNeeded);
                 if (allocatedMemorySpace == IntPtr.Zero)
                 {
                     NativeServiceControlHelper.CloseServiceHandle(serviceHandle);
@@ -184,8 +184,7 @@ namespace EvteTo.Agent.Utilities
                     throw new System.Exception("Failed to get valid service controller.");
                 }
 
-                ServiceControllerStatus status = service.Status;
-                return status;
+                return service.Status;
             }
         }
 

@@ -317,7 +317,7 @@ namespace EvteTo.Agent.Utilities
                 IntPtr currentSession = sessionInfoPtr;
                 for (int ii = 0; ii < sessionCount; ii++)
                 {
-                    WTSUtil.WTS_SESSION_INFO si = (WTSUtil.WTS_SESSION_INFO)Marshal.PtrToStructure((System.IntPtr)currentSession, typeof(WTSUtil.WTS_SESSION_INFO));
+                    WTSUtil.WTS_SESSION_INFO si = (WTSUtil.WTS_SESSION_INFO)Marshal.PtrToStructure(currentSession, typeof(WTSUtil.WTS_SESSION_INFO));
                     // Move to the next array element before the per-session queries, so a skipped
                     // session does not stall the walk.
                     currentSession += dataSize;

@@ -33,7 +33,6 @@ namespace EvteTo.Agent.Utilities
         /// <returns></returns>
         public static bool IsInstallLaunchedByUpdatetool()
         {
-            bool launchedByAutoUpdate;
             Process process = Process.GetCurrentProcess();
             int numberOfLevelsUp = 3; // number of parent process levels up to check (duplicate install running from working dir, ba-helper and horizon-updatetool-online-installer.exe)
             // Walks at most three parent levels; a matching parent at any level counts, so the
@@ -64,15 +63,13 @@ namespace EvteTo.Agent.Utilities
                     {
 
                         LogUtil.Log("Install running as a part of an Agent-AutoUpdate");
-                        launchedByAutoUpdate = true;
-                        return launchedByAutoUpdate;
+                        return true;
                     }
                 }
             }
             
             LogUtil.Log("Install not running as a part of an Agent-AutoUpdate");
-            launchedByAutoUpdate = false;
-            return launchedByAutoUpdate;
+            return false;
         }
 
         /// <summary>
@@ -111,10 +108,10 @@ namespace EvteTo.Agent.Utilities
                 }
                 else if( installedUpdatetoolversion  < packagedUpdatetoolVersion)
                 {
-                    LogUtil.Log(string.Format("The updatetool needs to be updated first."));
+                    LogUtil.Log("The updatetool needs to be updated first.");
                     return true;
                 }
-                LogUtil.Log(string.Format("The horizon-updatetool.exe does not need to be updated."));
+                LogUtil.Log("The horizon-updatetool.exe does not need to be updated.");
             }
             catch (Exception ex)
             {
