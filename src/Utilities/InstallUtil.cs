@@ -275,14 +275,14 @@ namespace EvteTo.Agent.Utilities
          int failureIndex = 0;
 
          string bundleLogFilename = AgentBA.engine.StringVariables["WixBundleLog"];
-         string myOutputFile = bundleLogFilename.Substring(0, (bundleLogFilename.Length - ".log".Length)) + "_ErrorSummary.log";
+         string summaryLogFilename = bundleLogFilename.Substring(0, (bundleLogFilename.Length - ".log".Length)) + "_ErrorSummary.log";
 
          string failedMsiPackageId = AgentBA.engine.StringVariables["FailedPackageId"];
 
-         string myFilename = AgentBA.engine.StringVariables["WixBundleLog_" + failedMsiPackageId];
+         string packageLogFilename = AgentBA.engine.StringVariables["WixBundleLog_" + failedMsiPackageId];
 
          try {
-            string[] lines = System.IO.File.ReadAllLines(myFilename);
+            string[] lines = System.IO.File.ReadAllLines(packageLogFilename);
 
             for (int i = 0; i < lines.Length; i++) {
                // The first line with either marker is taken as the failure point. Later matches
@@ -297,16 +297,16 @@ namespace EvteTo.Agent.Utilities
             // Slots 2 to 16 take up to 15 lines just before the matched line; with no match, none.
             string[] outputBuffer = new string[17];
 
-            outputBuffer[0] = "Log for reference - " + myFilename;
+            outputBuffer[0] = "Log for reference - " + packageLogFilename;
 
             int firstIndex = Math.Max(failureIndex - 15, 0);
             Array.Copy(lines, firstIndex, outputBuffer, 2, failureIndex - firstIndex);
 
-            System.IO.File.WriteAllLines(myOutputFile, outputBuffer);
+            System.IO.File.WriteAllLines(summaryLogFilename, outputBuffer);
 
-            LogUtil.Log("Error summary log file - " + myOutputFile);
+            LogUtil.Log("Error summary log file - " + summaryLogFilename);
          } catch(Exception e) {
-            LogUtil.Log("Exception in writing to - " + myFilename + ", Details - " + e.Message);
+            LogUtil.Log("Exception in writing to - " + packageLogFilename + ", Details - " + e.Message);
          }
       }
    }

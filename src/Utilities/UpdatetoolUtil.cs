@@ -94,8 +94,8 @@ namespace EvteTo.Agent.Utilities
             {
                 Version packagedUpdatetoolVersion = new Version(AgentBA.engine.StringVariables["HorizonUpdatetoolVersion"]);
                 LogUtil.Log(string.Format("Packaged  horizon-updatetool.exe version: {0}", packagedUpdatetoolVersion));
-                FileVersionInfo installeUpdateool = FileVersionInfo.GetVersionInfo(GetUpdateToolpath());
-                Version installedUpdatetoolversion = new Version(installeUpdateool.FileMajorPart, installeUpdateool.FileMinorPart, installeUpdateool.FileBuildPart, installeUpdateool.FilePrivatePart);
+                FileVersionInfo installedUpdatetool = FileVersionInfo.GetVersionInfo(GetUpdateToolpath());
+                Version installedUpdatetoolversion = new Version(installedUpdatetool.FileMajorPart, installedUpdatetool.FileMinorPart, installedUpdatetool.FileBuildPart, installedUpdatetool.FilePrivatePart);
                 LogUtil.Log(String.Format("Installed horizon-updatetool.exe version: {0}", installedUpdatetoolversion));
                 // Installed versions below this floor are never updated first, even when the
                 // packaged version is newer.

@@ -16,13 +16,13 @@ namespace EvteTo.Agent.Views
          this.DataContext = AgentBA.InstallViewModel;
 
          // Cancel the install upon closing the window
-         this.Closed += MainWindow_Closed;
+         this.Closed += UsageWindow_Closed;
       }
 
       /// <summary>
       /// Cancel the install if the UI is closed
       /// </summary>
-      private void MainWindow_Closed(object sender, EventArgs e)
+      private void UsageWindow_Closed(object sender, EventArgs e)
       {
          // Every close runs the cancel command, including the Exit and X buttons, so only close
          // this window once the install is meant to stop.
